@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace HttpMathSciHandler.Tests
+{
+	// Starts the site with the README's start command on a temporary copy (its own rows, free ports)
+	// and stops it at the end.
+	public class SiteFixture : IDisposable
+	{
+		public static readonly string Repo = FindRepo();
+		public readonly string Site = Path.Combine(Path.GetTempPath(), "mathsci-" + Guid.NewGuid().ToString("N"));
+		public readonly string Url;
+		private readonly Process server;
+
+		public SiteFixture()
+		{
+			Directory.CreateDirectory(Path.Combine(Site, "Info"));
+			File.Copy(Path.Combine(Repo, "src", "Web.config"), Path.Combine(Site, "Web.config"));
+			MakeDatabase(Path.Combine(Site, "Info", "data.mdb"),
+				"INSERT INTO users (userpk, userid, fullname, email, extension, location, education) VALUES" +
+				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics')," +
+				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics');" +
+				"INSERT INTO pagelinks (userpk, Description, Link) VALUES (1, 'Math Club', 'http://club.college.edu/');" +
+				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');");
+			int port = FreePort(), fastcgi = FreePort();
+			Url = "http://127.0.0.1:" + port + "/mathsci/mssolano.course";
+			ProcessStartInfo start = new ProcessStartInfo("sh", string.Join(" ", Quote(Path.Combine(Repo, "start.sh")), Quote(Site), port, fastcgi));
+			start.UseShellExecute = false;
+			start.EnvironmentVariables["NO_BUILD"] = "1";
+			server = Process.Start(start);
+			for (int i = 0; ; i++) {
+				try {
+					Get("");
+					break;
+				} catch (WebException) {
+					if (i == 120 || server.HasExited)
+						throw;
+					Thread.Sleep(500);
+				}
+			}
+		}
+
+		public string Get(string query)
+		{
+			using (WebClient client = new WebClient())
+				return client.DownloadString(Url + query);
+		}
+
+		public string Post(string query, NameValueCollection form)
+		{
+			using (WebClient client = new WebClient())
+				return Encoding.UTF8.GetString(client.UploadValues(Url + query, form));
+		}
+
+		public static void MakeDatabase(string file, string rows)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("sqlite3", Quote(file));
+			start.UseShellExecute = false;
+			start.RedirectStandardInput = true;
+			using (Process sqlite = Process.Start(start)) {
+				sqlite.StandardInput.Write(File.ReadAllText(Path.Combine(Repo, "src", "Info", "data.sql")) + rows);
+				sqlite.StandardInput.Close();
+				sqlite.WaitForExit();
+				Assert.Equal(0, sqlite.ExitCode);
+			}
+		}
+
+		public void Dispose()
+		{
+			Process.Start("kill", server.Id.ToString()).WaitForExit();
+			server.WaitForExit(10000);
+			Directory.Delete(Site, true);
+		}
+
+		private static string Quote(string path)
+		{
+			return "\"" + path + "\"";
+		}
+
+		private static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		private static string FindRepo()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "start.sh")))
+				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+			return dir;
+		}
+	}
+
+	[CollectionDefinition("site")]
+	public class SiteCollection : ICollectionFixture<SiteFixture>
+	{
+	}
+}
