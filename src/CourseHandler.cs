@@ -483,7 +483,7 @@ namespace HttpMathSciHandler {
 				if(Directory.Exists(userfilepath)){
 					String[] subdirEntries = Directory.GetDirectories(userfilepath);
 					foreach(String sdirEntry in subdirEntries){
-						String dirname = sdirEntry.Substring(sdirEntry.LastIndexOf("\\")+1);
+						String dirname = Path.GetFileName(sdirEntry);
 						courseid=HttpUtility.UrlPathEncode(dirname);
 						context.Response.Write(
 							"\n<div class=NavLink onclick=\"pageloadnew('_self','"+SITENAME+"?pid="+userid+"&cid="+courseid+"')\">"+dirname+"</div>");
@@ -727,7 +727,7 @@ namespace HttpMathSciHandler {
 						response.Write("<ul>");
 						foreach(String sdirEntry in subdirEntries) {
 							response.Write("<li>");
-							fname = sdirEntry.Substring(sdirEntry.LastIndexOf("\\")+1);						
+							fname = Path.GetFileName(sdirEntry);						
 							String[] s = {"<nobr><img src=\"mathscience/images/close_f.gif\">&nbsp;<a href=\"#\" onclick=\"pageloadnewMod(this)\" targetPg=\"",fname,"\" isReset=0>",fname,"</a></nobr>"};
 							response.Write(String.Concat(s));							
 							response.Write("</li>");
@@ -735,7 +735,7 @@ namespace HttpMathSciHandler {
 						fileEntries = Directory.GetFiles(dirPath);
 						foreach(String fileEntry in fileEntries) {
 							response.Write("<li>");
-							fname = fileEntry.Substring(fileEntry.LastIndexOf("\\")+1);
+							fname = Path.GetFileName(fileEntry);
 							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",dirPath,"/",fname,"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(s));
 							response.Write("</li>");
@@ -749,7 +749,7 @@ namespace HttpMathSciHandler {
 						response.Write(String.Concat(s));
 						fileEntries = Directory.GetFiles(dirPath);
 						foreach(String fileEntry in fileEntries) {
-							fname = fileEntry.Substring(fileEntry.LastIndexOf("\\")+1);
+							fname = Path.GetFileName(fileEntry);
 							response.Write("\n<div class=divFolder>");
 							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",dirPath,"/",fname,"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(ss));

@@ -28,7 +28,15 @@ namespace HttpMathSciHandler.Tests
 				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics')," +
 				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics');" +
 				"INSERT INTO pagelinks (userpk, Description, Link) VALUES (1, 'Math Club', 'http://club.college.edu/');" +
-				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');");
+				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');" +
+				"INSERT INTO courses (coursePK, courseID, coursetitle, location, philosophy, MeetingDateTime, userid)" +
+				" VALUES (1, 'MATH101', 'Calculus I', 'R-12', 'Practice every day.', 'MWF 9:00-9:50', 'jdoe');" +
+				"INSERT INTO courselinks (coursepk, Description, Link) VALUES (1, 'Notes', 'http://notes.college.edu/');");
+			string courses = Path.Combine(Site, "users", "jdoe", "Courses");
+			foreach (string folder in new[] { "MATH101/Handouts", "MATH101/Homework", "MATH101/Files/week1", "STAT200" })
+				Directory.CreateDirectory(Path.Combine(courses, folder));
+			File.WriteAllText(Path.Combine(courses, "MATH101/Handouts/h1.pdf"), "");
+			File.WriteAllText(Path.Combine(courses, "MATH101/Files/syllabus.pdf"), "");
 			int port = FreePort(), fastcgi = FreePort();
 			Url = "http://127.0.0.1:" + port + "/mathsci/mssolano.course";
 			ProcessStartInfo start = new ProcessStartInfo("sh", string.Join(" ", Quote(Path.Combine(Repo, "start.sh")), Quote(Site), port, fastcgi));
