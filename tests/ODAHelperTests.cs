@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -9,8 +8,8 @@ namespace HttpMathSciHandler.Tests
 		[Fact]
 		public void UpdateUserDataChangesTheFullName()
 		{
-			string database = Path.Combine(Path.GetTempPath(), "mathsci-" + Guid.NewGuid().ToString("N") + ".mdb");
-			SiteFixture.MakeDatabase(database, "INSERT INTO users (userpk, userid, fullname) VALUES (1, 'jdoe', 'Jane Doe'), (2, 'msmith', 'Mark Smith');");
+			string database = Path.Combine(Server.TemporaryFolder(), "data.mdb");
+			Server.MakeDatabase(database, "INSERT INTO users (userpk, userid, fullname) VALUES (1, 'jdoe', 'Jane Doe'), (2, 'msmith', 'Mark Smith');");
 			try {
 				ODAHelper helper = new ODAHelper(database);
 				ItemCollections data = new ItemCollections();
@@ -25,7 +24,7 @@ namespace HttpMathSciHandler.Tests
 				Assert.Equal("Mark Smith", rdr.GetString(2));
 				rdr.Close();
 			} finally {
-				File.Delete(database);
+				Directory.Delete(Path.GetDirectoryName(database), true);
 			}
 		}
 	}

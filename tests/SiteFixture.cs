@@ -10,35 +10,19 @@ using Xunit;
 
 namespace HttpMathSciHandler.Tests
 {
-	// Starts the site with the README's start command on a temporary copy (its own rows, free ports)
-	// and stops it at the end.
-	public class SiteFixture : IDisposable
+	// Serves a site folder with the README's start command on free ports; stops it and deletes the folder at the end.
+	public class Server : IDisposable
 	{
 		public static readonly string Repo = FindRepo();
-		public readonly string Site = Path.Combine(Path.GetTempPath(), "mathsci-" + Guid.NewGuid().ToString("N"));
+		public readonly string Site;
 		public readonly string Url;
 		private readonly Process server;
 
-		public SiteFixture()
+		public Server(string site, string page)
 		{
-			Directory.CreateDirectory(Path.Combine(Site, "Info"));
-			File.Copy(Path.Combine(Repo, "src", "Web.config"), Path.Combine(Site, "Web.config"));
-			MakeDatabase(Path.Combine(Site, "Info", "data.mdb"),
-				"INSERT INTO users (userpk, userid, fullname, email, extension, location, education) VALUES" +
-				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics')," +
-				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics');" +
-				"INSERT INTO pagelinks (userpk, Description, Link) VALUES (1, 'Math Club', 'http://club.college.edu/');" +
-				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');" +
-				"INSERT INTO courses (coursePK, courseID, coursetitle, location, philosophy, MeetingDateTime, userid)" +
-				" VALUES (1, 'MATH101', 'Calculus I', 'R-12', 'Practice every day.', 'MWF 9:00-9:50', 'jdoe');" +
-				"INSERT INTO courselinks (coursepk, Description, Link) VALUES (1, 'Notes', 'http://notes.college.edu/');");
-			string courses = Path.Combine(Site, "users", "jdoe", "Courses");
-			foreach (string folder in new[] { "MATH101/Handouts", "MATH101/Homework", "MATH101/Files/week1", "STAT200" })
-				Directory.CreateDirectory(Path.Combine(courses, folder));
-			File.WriteAllText(Path.Combine(courses, "MATH101/Handouts/h1.pdf"), "");
-			File.WriteAllText(Path.Combine(courses, "MATH101/Files/syllabus.pdf"), "");
+			Site = site;
 			int port = FreePort(), fastcgi = FreePort();
-			Url = "http://127.0.0.1:" + port + "/mathsci/mssolano.course";
+			Url = "http://127.0.0.1:" + port + "/mathsci/" + page;
 			ProcessStartInfo start = new ProcessStartInfo("sh", string.Join(" ", Quote(Path.Combine(Repo, "start.sh")), Quote(Site), port, fastcgi));
 			start.UseShellExecute = false;
 			start.EnvironmentVariables["NO_BUILD"] = "1";
@@ -65,6 +49,13 @@ namespace HttpMathSciHandler.Tests
 		{
 			using (WebClient client = new WebClient())
 				return Encoding.UTF8.GetString(client.UploadValues(Url + query, form));
+		}
+
+		public static string TemporaryFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "mathsci-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
 		}
 
 		public static void MakeDatabase(string file, string rows)
@@ -107,6 +98,36 @@ namespace HttpMathSciHandler.Tests
 			while (!File.Exists(Path.Combine(dir, "start.sh")))
 				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
 			return dir;
+		}
+	}
+
+	// The site on a temporary copy, with its own rows and course folders.
+	public class SiteFixture : Server
+	{
+		public SiteFixture() : base(MakeSite(), "mssolano.course")
+		{
+		}
+
+		private static string MakeSite()
+		{
+			string site = TemporaryFolder();
+			Directory.CreateDirectory(Path.Combine(site, "Info"));
+			File.Copy(Path.Combine(Repo, "src", "Web.config"), Path.Combine(site, "Web.config"));
+			MakeDatabase(Path.Combine(site, "Info", "data.mdb"),
+				"INSERT INTO users (userpk, userid, fullname, email, extension, location, education) VALUES" +
+				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics')," +
+				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics');" +
+				"INSERT INTO pagelinks (userpk, Description, Link) VALUES (1, 'Math Club', 'http://club.college.edu/');" +
+				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');" +
+				"INSERT INTO courses (coursePK, courseID, coursetitle, location, philosophy, MeetingDateTime, userid)" +
+				" VALUES (1, 'MATH101', 'Calculus I', 'R-12', 'Practice every day.', 'MWF 9:00-9:50', 'jdoe');" +
+				"INSERT INTO courselinks (coursepk, Description, Link) VALUES (1, 'Notes', 'http://notes.college.edu/');");
+			string courses = Path.Combine(site, "users", "jdoe", "Courses");
+			foreach (string folder in new[] { "MATH101/Handouts", "MATH101/Homework", "MATH101/Files/week1", "STAT200" })
+				Directory.CreateDirectory(Path.Combine(courses, folder));
+			File.WriteAllText(Path.Combine(courses, "MATH101/Handouts/h1.pdf"), "");
+			File.WriteAllText(Path.Combine(courses, "MATH101/Files/syllabus.pdf"), "");
+			return site;
 		}
 	}
 
