@@ -73,7 +73,7 @@ namespace HttpMathSciHandler.Tests
 
 		public void Dispose()
 		{
-			Process.Start("kill", server.Id.ToString()).WaitForExit();
+			Process.Start("sh", "-c \"kill " + server.Id + "\"").WaitForExit();
 			server.WaitForExit(10000);
 			Directory.Delete(Site, true);
 		}
