@@ -45,8 +45,9 @@ function DoSave(action, separator) {
 		var texts = [];
 		for (var j = 0; j < rows[i].cells.length; j++)
 			texts.push(rows[i].cells[j].textContent.trim());
+		var line = texts.join(separator);
 		if (texts.join('') != '')
-			select.add(new Option(texts.join(separator), texts.join(separator), true, true));
+			select.add(new Option(line, line, true, true));
 	}
 	form.target = 'POSTTO';
 	form.submit();
