@@ -8,7 +8,7 @@ using System.IO;
 using System.Web.SessionState;
 
 namespace HttpMathSciHandler {
-	public class CourseHandler : IHttpHandler
+	public class CourseHandler : IHttpHandler, IRequiresSessionState
 	{
 		private String	USERID;
 		private String	COURSEID;
@@ -71,7 +71,7 @@ namespace HttpMathSciHandler {
 		//***************************************************************************************
 		public virtual bool IsReusable {
 			get {
-				return true;
+				return false;
 			}
 		}
 		//***************************************************************************************
@@ -224,7 +224,7 @@ namespace HttpMathSciHandler {
 									buildVerticalNav(null,null, false,context);
 									context.Response.Write("\n<div id=divBody>");
 									buildHorizontalNav(false,context);
-									showErrorMessage("Message 10000: User id: '"+USERID+"' does not exist", context);
+									showErrorMessage("Message 10000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
 									context.Response.Write("</div>\n");
 								}
 								break;
@@ -239,7 +239,7 @@ namespace HttpMathSciHandler {
 									buildCourseVerticalNav(null,null,COURSEID, context);
 									buildHorizontalNav(true,context);
 									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-									showErrorMessage("Message 11000: User id: '"+USERID+"' does not exist", context);
+									showErrorMessage("Message 11000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
 									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
 								}
 								break;
@@ -255,7 +255,7 @@ namespace HttpMathSciHandler {
 									buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
 									buildHorizontalNav(true,context);
 									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-									showErrorMessage("Message 11100: User id: '"+COURSEID+"' does not exist", context);
+									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
 									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
 								}
 								break;
@@ -264,7 +264,8 @@ namespace HttpMathSciHandler {
 							case 5:
 								break;
 							case 6:
-								if(isUserExist(this.USERID)) {
+								if(isUserExist(this.USERID, this.PASSWORD)) {
+									context.Session["userid"]=this.USERID;
 									buildVerticalNav(this.APPLICATIONROOT, USERID, true,context);
 									context.Response.Write("\n<div id=divBody>");
 									buildHorizontalNav(true,context);
@@ -274,20 +275,20 @@ namespace HttpMathSciHandler {
 									buildVerticalNav(null,null,false,context);
 									context.Response.Write("\n<div id=divBody>");
 									buildHorizontalNav(true,context);
-									showErrorMessage("Message 11100: User id: '"+COURSEID+"' does not exist", context);
+									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
 									context.Response.Write("</div>\n");
 								}
 								break;
 							case 7:
 								break;
 							case 8:
-								if(isUserExist(this.USERID))
+								if(isUserExist(this.USERID) && this.USERID.Equals(context.Session["userid"]))
 									doSaveUserInfo(this.APPLICATIONROOT, this.USERID, context);
 								else	{
 									buildVerticalNav(null,null, false,context);
 									context.Response.Write("\n<div id=divBody>");
 									buildHorizontalNav(true,context);
-									showErrorMessage("Message 11100: User id: '"+COURSEID+"' does not exist", context);
+									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
 									context.Response.Write("</div>\n");
 								}
 								break;
@@ -312,7 +313,7 @@ namespace HttpMathSciHandler {
 		//**************************************************************************************
 		private void printHeader(HttpContext context) {
 			context.Response.Write("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Strict//EN\"");
-			context.Response.Write("\"http://www.w3.org/TR/xhtml1/DTD/xhtml1-strict.dtd\">");
+			context.Response.Write(" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-strict.dtd\">");
 			context.Response.Write("<html><head>");
 			context.Response.Write("<title>Math and Science Faculty Page</title>");
 			setIncludeFiles(context);
@@ -363,22 +364,22 @@ namespace HttpMathSciHandler {
 			context.Response.Write("subd"  +"<input name=subdomain type=text value=\"" + SUBDOMAIN +"\">");
 			context.Response.Write("root"  +"<input name=root type=text value=\"" + URLPATH +"\">");
 			context.Response.Write("action"+"<input name=action type=text value=\"\">");
-			context.Response.Write("page" +"<input name=pid type=text value=\"" + USERID +"\">");
+			context.Response.Write("page" +"<input name=pid type=text value=\"" + HttpUtility.HtmlAttributeEncode(USERID) +"\">");
 			if(ISEDIT=="True" ||ISEDIT=="1" ||ISEDIT=="T")
 				{
-				context.Response.Write("<input name=course type=text value=\"" + COURSETOEDIT +"\">");
+				context.Response.Write("<input name=course type=text value=\"" + HttpUtility.HtmlAttributeEncode(COURSETOEDIT) +"\">");
 				context.Response.Write("<input name=save type=text value=\"" +1 +"\">");
 				}
 			else
 				{
-				context.Response.Write("<input name=course type=text value=\"" + COURSETOEDIT +"\">");
+				context.Response.Write("<input name=course type=text value=\"" + HttpUtility.HtmlAttributeEncode(COURSETOEDIT) +"\">");
 				context.Response.Write("<input name=save type=text value=\"" +0 +"\">");
 				}
-			context.Response.Write("folder"+"<input name=cfolder type=text value=\"" + FOLDERID +"\">");
-			context.Response.Write("path"  +"<input name=path type=text value=\"" + FULLPATH +"\">");
+			context.Response.Write("folder"+"<input name=cfolder type=text value=\"" + HttpUtility.HtmlAttributeEncode(FOLDERID) +"\">");
+			context.Response.Write("path"  +"<input name=path type=text value=\"" + HttpUtility.HtmlAttributeEncode(FULLPATH) +"\">");
 			context.Response.Write("isreset"+"<input name=isReset type=text value=\"" +0 +"\">");
-			context.Response.Write("user"  +"<input name=userid type=text value=\"" + USERID +"\">");
-			context.Response.Write("Edit"  +"<input name=Edit type=text value=\"" + ISEDIT +"\">");
+			context.Response.Write("user"  +"<input name=userid type=text value=\"" + HttpUtility.HtmlAttributeEncode(USERID) +"\">");
+			context.Response.Write("Edit"  +"<input name=Edit type=text value=\"" + HttpUtility.HtmlAttributeEncode(ISEDIT) +"\">");
 			context.Response.Write("<iframe name=POSTTO src=\"\" style=\"width:100%;height:0px\"></iframe>");
 			context.Response.Write("<select id=selOffice name=selOffice multiple=yes></select>");
 
@@ -402,7 +403,15 @@ namespace HttpMathSciHandler {
 		}
 		
 		private bool isUserExist(String userid, String password) {
-			return false;
+			if(ISDEBUG)debug("isUserExist(userid, password)...");
+			ODAHelper odaHelper = new ODAHelper(this.APPLICATIONROOT+"/Info/data.mdb");
+			OleDbCommand odeCmd=new OleDbCommand("select userid from users where userid=? and [password]=?",odaHelper.DatabaseConnnect());
+			odeCmd.Parameters.Add(new OleDbParameter("userid", userid==null?"":userid));
+			odeCmd.Parameters.Add(new OleDbParameter("password", password==null?"":password));
+			OleDbDataReader rdr=odeCmd.ExecuteReader(CommandBehavior.CloseConnection);
+			bool exists=rdr.HasRows;
+			rdr.Close();
+			return exists;
 		}
 		//*************************************************************
 		//*************************************************************
@@ -440,7 +449,7 @@ namespace HttpMathSciHandler {
 		//**************************************************************************************
 		public void debug(String str) {
 			if(DEBUGSTREAM==null)
-				DEBUGSTREAM = new StreamWriter(APPLICATIONROOT+"/Info/debug.txt");
+				DEBUGSTREAM = new StreamWriter(new FileStream(APPLICATIONROOT+"/Info/debug.txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite));
 			DEBUGSTREAM.WriteLine(str);
 		}
 		public void enddebug() {
@@ -513,6 +522,7 @@ namespace HttpMathSciHandler {
 			string datapath="";
 			datapath=approot+"\\info";
 			userfolder=approot + "\\users\\"+user+"\\Courses\\" + courseid;
+			courseid=HttpUtility.HtmlAttributeEncode(courseid);
 			if(ISDEBUG) {				
 				debug("Begin buildVerticalNav...");
 				debug("................");
@@ -566,10 +576,10 @@ namespace HttpMathSciHandler {
 					context.Response.Write("<table border=0>");
 					context.Response.Write("<tr>");
 					context.Response.Write("<td><div class=normalLabelText>Name:</div></td>");
-					context.Response.Write("<td><div class=normalValueText>"+ rdr.GetString(2)+"</div></td>");
+					context.Response.Write("<td><div class=normalValueText>"+ HttpUtility.HtmlEncode(rdr.GetString(2))+"</div></td>");
 					context.Response.Write("<td rowspan=6>");					
 					context.Response.Write("<div align=center valign=middle id=divImage>&nbsp;");
-					if(rdr.GetString(10)!=null && rdr.GetString(10).Trim()!="")
+					if(!rdr.IsDBNull(10) && rdr.GetString(10).Trim()!="")
 						context.Response.Write("<img src=\""+rdr.GetString(10)+"\" alt=\"noimage.gif\"></img>");
 					else
 						context.Response.Write("<img src=\"mathscience/images/noimage.gif\" alt=\"mathscience/images/noimage.gif\"></img>");
@@ -578,15 +588,15 @@ namespace HttpMathSciHandler {
 					context.Response.Write("</tr>");
 					context.Response.Write("<tr>");
 					context.Response.Write("<td><div class=normalLabelText>Email:</div></td>");
-					context.Response.Write("<td><div class=normalValueText>"+ rdr.GetString(6)+"</div></td>");
+					context.Response.Write("<td><div class=normalValueText>"+ HttpUtility.HtmlEncode(rdr.GetString(6))+"</div></td>");
 					context.Response.Write("</tr>");
 					context.Response.Write("<tr>");
 					context.Response.Write("<td><div class=normalLabelText>Extension:</div></td>");
-					context.Response.Write("<td><div class=normalValueText>"+ rdr.GetString(7)+"</div></td>");
+					context.Response.Write("<td><div class=normalValueText>"+ HttpUtility.HtmlEncode(rdr.GetString(7))+"</div></td>");
 					context.Response.Write("</tr>");
 					context.Response.Write("<tr>");
 					context.Response.Write("<td ><div class=normalLabelText>Location:</div></td>");
-					context.Response.Write("<td><div class=normalValueText>"+ rdr.GetString(8)+"</div></td>");
+					context.Response.Write("<td><div class=normalValueText>"+ HttpUtility.HtmlEncode(rdr.GetString(8))+"</div></td>");
 					context.Response.Write("</tr>");
 					context.Response.Write("<tr>");
 					context.Response.Write("<td><div class=normalLabelText>  </div></td>");
@@ -626,8 +636,8 @@ namespace HttpMathSciHandler {
 							context.Response.Write("</tr>");
 							i++;
 						}
-						hourRdr.Close();
-					} i=0;
+					}
+					hourRdr.Close();
 					for(; i<5;i++){
 						context.Response.Write("<tr>");							
 						context.Response.Write("<td class=normaltext3>&nbsp;</td>");
@@ -645,7 +655,7 @@ namespace HttpMathSciHandler {
 					//********************************************************************
 					context.Response.Write("\n<!--start education-->\n<div id=divEducation>");
 					context.Response.Write("<div class=normalLabelText>Education:</div>");
-					context.Response.Write("<div id=divEduationTxt>"+rdr.GetString(9).ToString()+"</div>");
+					context.Response.Write("<div id=divEduationTxt>"+HttpUtility.HtmlEncode(rdr.GetString(9).ToString())+"</div>");
 					context.Response.Write("\n<div>\n<!--end education-->");
 					//********************************************************************
 					context.Response.Write("\n<!--start link-->\n<div id=divLinks>");
@@ -664,7 +674,6 @@ namespace HttpMathSciHandler {
 							String[] ss = {"<li><a href=\"",linkRdr.GetString(3),"\" onclick=\"pageloadnew('_blank',this.href); return false;\">",linkRdr.GetString(2),"</a></li>"};							
 							response.Write(String.Concat(ss));
 						}
-						linkRdr.Close();
 
 						context.Response.Write("</ul>");
 						context.Response.Write("</td></tr>");
@@ -683,6 +692,7 @@ namespace HttpMathSciHandler {
 						context.Response.Write("</ul>");
 						context.Response.Write("</td></tr>");
 					}
+					linkRdr.Close();
 					context.Response.Write("</table>");
 					context.Response.Write("</div>");
 					context.Response.Write("\n<div>\n<!--end links-->");
@@ -715,14 +725,14 @@ namespace HttpMathSciHandler {
 				debug("dirPath="+dirPath);
 			}
 			try {
-				if (Directory.Exists(dirPath))
+				if (Directory.Exists(dirPath) && Path.GetFullPath(dirPath).StartsWith(Path.GetFullPath(approot+"\\users\\"+userid+"\\Courses\\")))
 					if(targetfolder.Equals("Files")) {
 						response.Write("<div id=activefolderUp> <img src=\"mathscience/images/folder_up.gif\" alt=\"folder up\"></img> </span><span id=inactivefolderUp style=\"display:none\"> <img src=\"mathscience/images/folder_updisabled.gif\" alt=\"Folder_up Inactive\"> </img> </span><span id=fileRoot rootpath=\"\"><img src=\"mathscience/images/home.gif\" alt=\"root folder\"></img></div>");
 						subdirEntries = Directory.GetDirectories(dirPath);
 						response.Write("<div id=divFolders>");
 						response.Write("<ul>");
 						response.Write("<li>");
-						response.Write("<img src=\"mathscience/images/open_f.gif\">&nbsp;<a href=\"#\" onclick=\"pageloadnew('_self','Webform1.course?pid="+this.USERID+"&cid="+HttpUtility.UrlPathEncode(targetcourse)+"')\">"+FULLPATH+"</a>");						
+						response.Write("<img src=\"mathscience/images/open_f.gif\">&nbsp;<a href=\"#\" onclick=\"pageloadnew('_self','Webform1.course?pid="+this.USERID+"&cid="+HttpUtility.UrlPathEncode(targetcourse)+"')\">"+HttpUtility.HtmlEncode(FULLPATH)+"</a>");						
 						response.Write("</li>");
 						response.Write("<ul>");
 						foreach(String sdirEntry in subdirEntries) {
@@ -736,7 +746,7 @@ namespace HttpMathSciHandler {
 						foreach(String fileEntry in fileEntries) {
 							response.Write("<li>");
 							fname = Path.GetFileName(fileEntry);
-							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",dirPath,"/",fname,"\">",fname,"</a></nobr>"};
+							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode("users/"+userid+"/Courses/"+targetcourse+"/"+targetfolder+"/"+fname),"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(s));
 							response.Write("</li>");
 						}
@@ -751,7 +761,7 @@ namespace HttpMathSciHandler {
 						foreach(String fileEntry in fileEntries) {
 							fname = Path.GetFileName(fileEntry);
 							response.Write("\n<div class=divFolder>");
-							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",dirPath,"/",fname,"\">",fname,"</a></nobr>"};
+							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode("users/"+userid+"/Courses/"+targetcourse+"/"+targetfolder+"/"+fname),"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(ss));
 							response.Write("</div>");
 						}
@@ -800,7 +810,7 @@ namespace HttpMathSciHandler {
 				debug("coursedir="+dirPath);
 			}
 			try {
-				showTitle(COURSEID, context);
+				showTitle(HttpUtility.HtmlEncode(COURSEID), context);
 				rdr = odaHelper.GetCourseData(userid, COURSEID);
 				if(rdr.HasRows)	{
 					rdr.Read();
@@ -919,10 +929,10 @@ namespace HttpMathSciHandler {
 					rdr.Read();
 					
 					context.Response.Write("<div id=div_name class=divlabel> </div>");
-					context.Response.Write("<div id=div_name class=divlabel>Name:<input type=text name=username id=username class=custom value=\""+ rdr.GetString(2)+"\"></div>");
-					context.Response.Write("<div id=div_email class=divlabel>Email:<input type=text name=email id=email class=custom value=\""+ rdr.GetString(6)+"\"></div>");
-					context.Response.Write("<div id=div_extension class=divlabel>Extension:<input type=text name=extension id=extension class=custom value=\""+ rdr.GetString(7)+"\"></div>");
-					context.Response.Write("<div id=div_office class=divlabel>Location:<input type=text name=office id=office class=custom value=\""+ rdr.GetString(8)+"\"></div>");
+					context.Response.Write("<div id=div_name class=divlabel>Name:<input type=text name=username id=username class=custom value=\""+ HttpUtility.HtmlAttributeEncode(rdr.GetString(2))+"\"></div>");
+					context.Response.Write("<div id=div_email class=divlabel>Email:<input type=text name=email id=email class=custom value=\""+ HttpUtility.HtmlAttributeEncode(rdr.GetString(6))+"\"></div>");
+					context.Response.Write("<div id=div_extension class=divlabel>Extension:<input type=text name=extension id=extension class=custom value=\""+ HttpUtility.HtmlAttributeEncode(rdr.GetString(7))+"\"></div>");
+					context.Response.Write("<div id=div_office class=divlabel>Location:<input type=text name=office id=office class=custom value=\""+ HttpUtility.HtmlAttributeEncode(rdr.GetString(8))+"\"></div>");
 					context.Response.Write("<div id=div_officeHours class=divlabel><br><br><br><br>Office Hours:<br>");
 					
 					OleDbDataReader hourRdr = odaHelper.GetUserOfficeHours(user);
@@ -950,8 +960,8 @@ namespace HttpMathSciHandler {
 							RESPONSE.Write("</tr>");
 							i++;
 						}
-						hourRdr.Close();
 					} 
+					hourRdr.Close();
 					int j=0;
 					j=i;
 					for(; j<5;j++){
@@ -967,9 +977,9 @@ namespace HttpMathSciHandler {
 					}
 					context.Response.Write("</table><br></div>");
 			
-					context.Response.Write("<div id=div_education class=divlabel>Education Description:<br><textarea name=education id=education class=custom>"+ rdr.GetString(9)+"</textarea></div>");
+					context.Response.Write("<div id=div_education class=divlabel>Education Description:<br><textarea name=education id=education class=custom>"+ HttpUtility.HtmlEncode(rdr.GetString(9))+"</textarea></div>");
 					context.Response.Write("<div id=div_link class=divlabel><br>Links:<br><select type=text name=link id=link value=\"\" size=6></select></div>");
-					context.Response.Write("<div id=div_image class=imagePos><img src=\""+ rdr.GetString(10)+"\" alt=\"pic \"></div>");
+					context.Response.Write("<div id=div_image class=imagePos><img src=\""+ (rdr.IsDBNull(10)?"":rdr.GetString(10))+"\" alt=\"pic \"></div>");
 					context.Response.Write("<div id=div_submit class=divbutton ><input type=button name=btnSubmit id=btnSubmit class=button value=\"Save\" onclick=\"DoSave('SAVE_M','"+this.SEPARATOR+"');\"></div>");
 					rdr.Close();
 				}
@@ -1021,6 +1031,7 @@ namespace HttpMathSciHandler {
 				odeCmd.Parameters.Add(new OleDbParameter("userid", user==null?"":user));
 				debug("sqlStr="+sql);
 				odeCmd.ExecuteNonQuery();
+				odeCmd.Connection.Close();
 				if(ISDEBUG){
 					debug("................");
 					debug("End doSaveUserInfo...");

@@ -120,7 +120,7 @@ namespace HttpMathSciHandler
        public int UpdateUserData(string userid,ItemCollections data,TableCollections tablename)
        {
         
-        OleDbConnection DBCon;
+        OleDbConnection DBCon=null;
         OleDbCommand MySqlUpdate;
         string strSQLUpdate="";
         
@@ -135,11 +135,14 @@ namespace HttpMathSciHandler
           MySqlUpdate.ExecuteNonQuery() ;       
     
         
-        DBCon.Close();
          return 0;
       }catch(Exception ex)
       {
           throw ex;
+      }
+      finally
+      {
+          if(DBCon!=null) DBCon.Close();
       }
        
        }

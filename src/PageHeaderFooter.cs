@@ -34,7 +34,7 @@ namespace HttpMathSciHandler
         private void printHeader(HttpContext context)
         {
         context.Response.Write("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Strict//EN\"");
-    context.Response.Write("\"http://www.w3.org/TR/xhtml1/DTD/xhtml1-strict.dtd\">");
+    context.Response.Write(" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-strict.dtd\">");
 	context.Response.Write("<html><head>");
 	context.Response.Write("<title>Math and Science Faculty Page</title>");
 	setIncludeFiles(context);

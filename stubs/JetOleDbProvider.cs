@@ -37,11 +37,18 @@ namespace System.Data.OleDb
 	{
 		private SqliteCommand command;
 		private OleDbParameterCollection parameters;
+		private OleDbConnection connection;
 
 		public OleDbCommand(string sql, OleDbConnection connection)
 		{
 			command = new SqliteCommand(sql, connection.Sqlite);
 			parameters = new OleDbParameterCollection(command.Parameters);
+			this.connection = connection;
+		}
+
+		public OleDbConnection Connection
+		{
+			get { return connection; }
 		}
 
 		public OleDbParameterCollection Parameters
@@ -115,6 +122,11 @@ namespace System.Data.OleDb
 		public string GetString(int ordinal)
 		{
 			return sqlite.GetString(ordinal);
+		}
+
+		public bool IsDBNull(int ordinal)
+		{
+			return sqlite.IsDBNull(ordinal);
 		}
 
 		public int GetInt32(int ordinal)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Specialized;
+using System.Net;
 using Xunit;
 
 namespace HttpMathSciHandler.Tests
@@ -33,12 +35,20 @@ namespace HttpMathSciHandler.Tests
 		[Fact]
 		public void FolderPagesListTheirEntriesByName()
 		{
-			Assert.Contains(">h1.pdf</a>", Folder("Handouts"));
+			string handouts = Folder("Handouts");
+			Assert.Contains(">h1.pdf</a>", handouts);
+			string link = handouts.Substring(handouts.IndexOf("<a href=\"") + 9).Split('"')[0];
+			using (WebClient browser = new WebClient())
+				Assert.Equal("handout 1", browser.DownloadString(new Uri(new Uri(site.Url), link)));
 			string files = Folder("Files");
 			Assert.Contains("targetPg=\"week1\" isReset=0>week1</a>", files);
 			Assert.Contains(">syllabus.pdf</a>", files);
 			Assert.Contains("Homework 1</nobr>", Folder("Homework"));
 			Assert.Contains("Message 102", Folder("Tests"));
+			NameValueCollection form = new NameValueCollection();
+			form["cfolder"] = "Files";
+			form["path"] = "My \"Files\"";
+			Assert.Contains("name=path type=text value=\"My &quot;Files&quot;\"", site.Post("?pid=jdoe&cid=MATH101", form));
 		}
 
 		private string Folder(string folder)

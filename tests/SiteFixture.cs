@@ -45,10 +45,28 @@ namespace HttpMathSciHandler.Tests
 				return client.DownloadString(Url + query);
 		}
 
-		public string Post(string query, NameValueCollection form)
+		// With cookies, the posts share one session on the site, as a browser's do.
+		public string Post(string query, NameValueCollection form, CookieContainer cookies = null)
 		{
-			using (WebClient client = new WebClient())
+			using (WebClient client = new CookieClient(cookies))
 				return Encoding.UTF8.GetString(client.UploadValues(Url + query, form));
+		}
+
+		private class CookieClient : WebClient
+		{
+			private readonly CookieContainer cookies;
+
+			public CookieClient(CookieContainer cookies)
+			{
+				this.cookies = cookies;
+			}
+
+			protected override WebRequest GetWebRequest(Uri address)
+			{
+				HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(address);
+				request.CookieContainer = cookies;
+				return request;
+			}
 		}
 
 		public static string TemporaryFolder()
@@ -114,9 +132,9 @@ namespace HttpMathSciHandler.Tests
 			Directory.CreateDirectory(Path.Combine(site, "Info"));
 			File.Copy(Path.Combine(Repo, "src", "Web.config"), Path.Combine(site, "Web.config"));
 			MakeDatabase(Path.Combine(site, "Info", "data.mdb"),
-				"INSERT INTO users (userpk, userid, fullname, email, extension, location, education) VALUES" +
-				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics')," +
-				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics');" +
+				"INSERT INTO users (userpk, userid, fullname, email, extension, location, education, imagelocation, password) VALUES" +
+				" (1, 'jdoe', 'Jane Doe', 'jdoe@college.edu', '4321', 'B-204', 'PhD Mathematics', '', 'jdoe-pw')," +
+				" (2, 'msmith', 'Mark Smith', 'msmith@college.edu', '1234', 'C-101', 'MS Physics', NULL, 'msmith-pw');" +
 				"INSERT INTO pagelinks (userpk, Description, Link) VALUES (1, 'Math Club', 'http://club.college.edu/');" +
 				"INSERT INTO OfficeHours (userid, Monday, Wednesday) VALUES ('jdoe', '9-10am', '1-2pm');" +
 				"INSERT INTO courses (coursePK, courseID, coursetitle, location, philosophy, MeetingDateTime, userid)" +
@@ -125,7 +143,7 @@ namespace HttpMathSciHandler.Tests
 			string courses = Path.Combine(site, "users", "jdoe", "Courses");
 			foreach (string folder in new[] { "MATH101/Handouts", "MATH101/Homework", "MATH101/Files/week1", "STAT200" })
 				Directory.CreateDirectory(Path.Combine(courses, folder));
-			File.WriteAllText(Path.Combine(courses, "MATH101/Handouts/h1.pdf"), "");
+			File.WriteAllText(Path.Combine(courses, "MATH101/Handouts/h1.pdf"), "handout 1");
 			File.WriteAllText(Path.Combine(courses, "MATH101/Files/syllabus.pdf"), "");
 			return site;
 		}

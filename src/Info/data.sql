@@ -1,5 +1,6 @@
 -- The tables and columns that the SQL in ODAHelper.cs and CourseHandler.cs names.
 -- The pages read text columns with GetString, which fails on NULL: they default to ''.
+-- users.password is what Login.htm asks for; a user with none (NULL) cannot log in to edit.
 CREATE TABLE users (
 	userpk INTEGER PRIMARY KEY,
 	userid TEXT DEFAULT '',
@@ -14,7 +15,8 @@ CREATE TABLE users (
 	imagelocation TEXT DEFAULT '',
 	haspagelink INTEGER DEFAULT 0,
 	OfficeHrs TEXT DEFAULT '',
-	hascourse INTEGER DEFAULT 0
+	hascourse INTEGER DEFAULT 0,
+	password TEXT
 );
 CREATE TABLE pagelinks (
 	LinkPK INTEGER PRIMARY KEY,
