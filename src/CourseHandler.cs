@@ -714,6 +714,7 @@ namespace HttpMathSciHandler {
 		//*************************************************************
 		private void buildCourseFolderPage(string approot, string userid, string targetfolder, string targetcourse, HttpContext context) {
 			string dirPath=approot+"\\users\\"+userid+"\\Courses\\"+targetcourse+"\\"+targetfolder;
+			string dirUrl="users/"+userid+"/Courses/"+targetcourse+"/"+targetfolder+"/";
 			string fname;
 			String[] subdirEntries;
 			String[] fileEntries;
@@ -746,7 +747,7 @@ namespace HttpMathSciHandler {
 						foreach(String fileEntry in fileEntries) {
 							response.Write("<li>");
 							fname = Path.GetFileName(fileEntry);
-							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode("users/"+userid+"/Courses/"+targetcourse+"/"+targetfolder+"/"+fname),"\">",fname,"</a></nobr>"};
+							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode(dirUrl+fname),"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(s));
 							response.Write("</li>");
 						}
@@ -761,7 +762,7 @@ namespace HttpMathSciHandler {
 						foreach(String fileEntry in fileEntries) {
 							fname = Path.GetFileName(fileEntry);
 							response.Write("\n<div class=divFolder>");
-							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode("users/"+userid+"/Courses/"+targetcourse+"/"+targetfolder+"/"+fname),"\">",fname,"</a></nobr>"};
+							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode(dirUrl+fname),"\">",fname,"</a></nobr>"};
 							response.Write(String.Concat(ss));
 							response.Write("</div>");
 						}
