@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Web;
 using System.Data.OleDb;
 using System.Data;
@@ -174,131 +173,109 @@ namespace HttpMathSciHandler {
 			return 0;
 		}
 		//**************************************************************************************
-		private Hashtable StageHt=null;
-		//**************************************************************************************
 		private void HTTPModuleSwitcher(HttpContext context) {			
 			
-			if(StageHt==null)
-			{
-				StageHt=new Hashtable(26,0.5F);
-				StageHt.Add("00000", 0);
-				StageHt.Add("10000", 1);
-				StageHt.Add("11000", 2);
-				StageHt.Add("11100", 3);
-				StageHt.Add("11110", 4);
-				StageHt.Add("00001", 5);
-				StageHt.Add("10001", 6);
-				StageHt.Add("10010", 7);
-				StageHt.Add("10011", 8);
-				StageHt.Add("11001", 9);
-				StageHt.Add("11101", 10);
-				StageHt.Add("11111", 11);
-			}
-
 			if(ISDEBUG){
 				debug("Begin HTTPModuleSwitcher...");
 				debug("................");
 			}
 
 			try{
-				object stageobj=STAGE;
-				if(stageobj!=null)
-					if((stageobj=StageHt[stageobj])!=null)
-						switch((int)stageobj) {
-							case 0:
-								buildVerticalNav(null, null, false,context);
-								context.Response.Write("\n<div id=divBody>");
-								buildHorizontalNav(false,context);
-								showErrorMessage("Message 00000: '"+USERID+"' Invalid User ID or User ID is missing", context);
-								context.Response.Write("</div>\n");
-								break;
-							case 1:
-								if(isUserExist(USERID)) {
-									buildVerticalNav(this.APPLICATIONROOT, USERID, true,context);
-									buildHorizontalNav(true,context);
-									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-										buildFacultyHomepage(USERID, context);
-									context.Response.Write("</div>\n<!--end page inner body==============-->\n");
-								}
-								else {
-									buildVerticalNav(null,null, false,context);
-									context.Response.Write("\n<div id=divBody>");
-									buildHorizontalNav(false,context);
-									showErrorMessage("Message 10000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
-									context.Response.Write("</div>\n");
-								}
-								break;
-							case 2:
-								if(isUserExist(USERID)){
-									buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
-									buildHorizontalNav(true,context);
-									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-										buildCoursePage(this.APPLICATIONROOT, USERID, context);
-									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
-								} else	{
-									buildCourseVerticalNav(null,null,COURSEID, context);
-									buildHorizontalNav(true,context);
-									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-									showErrorMessage("Message 11000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
-									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
-								}
-								break;
-							case 3:
-								if(isUserExist(USERID)){
-									buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
-									buildHorizontalNav(true,context);
-									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-										buildCourseFolderPage(this.APPLICATIONROOT, this.USERID, this.FOLDERID, COURSEID,context);
-									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
-								}
-								else	{
-									buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
-									buildHorizontalNav(true,context);
-									context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
-									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
-									context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
-								}
-								break;
-							case 4:
-								break;
-							case 5:
-								break;
-							case 6:
-								if(isUserExist(this.USERID, this.PASSWORD)) {
-									context.Session["userid"]=this.USERID;
-									buildVerticalNav(this.APPLICATIONROOT, USERID, true,context);
-									context.Response.Write("\n<div id=divBody>");
-									buildHorizontalNav(true,context);
-										LoadInfoForEdit(this.APPLICATIONROOT, USERID, context);
-									context.Response.Write("</div>\n");
-								} else {
-									buildVerticalNav(null,null,false,context);
-									context.Response.Write("\n<div id=divBody>");
-									buildHorizontalNav(true,context);
-									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
-									context.Response.Write("</div>\n");
-								}
-								break;
-							case 7:
-								break;
-							case 8:
-								if(isUserExist(this.USERID) && this.USERID.Equals(context.Session["userid"]))
-									doSaveUserInfo(this.APPLICATIONROOT, this.USERID, context);
-								else	{
-									buildVerticalNav(null,null, false,context);
-									context.Response.Write("\n<div id=divBody>");
-									buildHorizontalNav(true,context);
-									showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
-									context.Response.Write("</div>\n");
-								}
-								break;
-							case 9:
-								break;
-							case 10:
-								break;
-							case 11:
-								break;
+				switch(STAGE) {
+					case "00000":
+						buildVerticalNav(null, null, false,context);
+						context.Response.Write("\n<div id=divBody>");
+						buildHorizontalNav(false,context);
+						showErrorMessage("Message 00000: '"+USERID+"' Invalid User ID or User ID is missing", context);
+						context.Response.Write("</div>\n");
+						break;
+					case "10000":
+						if(isUserExist(USERID)) {
+							buildVerticalNav(this.APPLICATIONROOT, USERID, true,context);
+							buildHorizontalNav(true,context);
+							context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
+								buildFacultyHomepage(USERID, context);
+							context.Response.Write("</div>\n<!--end page inner body==============-->\n");
 						}
+						else {
+							buildVerticalNav(null,null, false,context);
+							context.Response.Write("\n<div id=divBody>");
+							buildHorizontalNav(false,context);
+							showErrorMessage("Message 10000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
+							context.Response.Write("</div>\n");
+						}
+						break;
+					case "11000":
+						if(isUserExist(USERID)){
+							buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
+							buildHorizontalNav(true,context);
+							context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
+								buildCoursePage(this.APPLICATIONROOT, USERID, context);
+							context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
+						} else	{
+							buildCourseVerticalNav(null,null,COURSEID, context);
+							buildHorizontalNav(true,context);
+							context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
+							showErrorMessage("Message 11000: User id: '"+HttpUtility.HtmlEncode(USERID)+"' does not exist", context);
+							context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
+						}
+						break;
+					case "11100":
+						if(isUserExist(USERID)){
+							buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
+							buildHorizontalNav(true,context);
+							context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
+								buildCourseFolderPage(this.APPLICATIONROOT, this.USERID, this.FOLDERID, COURSEID,context);
+							context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
+						}
+						else	{
+							buildCourseVerticalNav(this.APPLICATIONROOT, USERID,COURSEID, context);
+							buildHorizontalNav(true,context);
+							context.Response.Write("\n<!--start page inner body==============-->\n<div id=divBody>");
+							showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
+							context.Response.Write("\n</div>\n<!--end page inner body==============-->\n");
+						}
+						break;
+					case "11110":
+						break;
+					case "00001":
+						break;
+					case "10001":
+						if(isUserExist(this.USERID, this.PASSWORD)) {
+							context.Session["userid"]=this.USERID;
+							buildVerticalNav(this.APPLICATIONROOT, USERID, true,context);
+							context.Response.Write("\n<div id=divBody>");
+							buildHorizontalNav(true,context);
+								LoadInfoForEdit(this.APPLICATIONROOT, USERID, context);
+							context.Response.Write("</div>\n");
+						} else {
+							buildVerticalNav(null,null,false,context);
+							context.Response.Write("\n<div id=divBody>");
+							buildHorizontalNav(true,context);
+							showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
+							context.Response.Write("</div>\n");
+						}
+						break;
+					case "10010":
+						break;
+					case "10011":
+						if(isUserExist(this.USERID) && this.USERID.Equals(context.Session["userid"]))
+							doSaveUserInfo(this.APPLICATIONROOT, this.USERID, context);
+						else	{
+							buildVerticalNav(null,null, false,context);
+							context.Response.Write("\n<div id=divBody>");
+							buildHorizontalNav(true,context);
+							showErrorMessage("Message 11100: User id: '"+HttpUtility.HtmlEncode(COURSEID)+"' does not exist", context);
+							context.Response.Write("</div>\n");
+						}
+						break;
+					case "11001":
+						break;
+					case "11101":
+						break;
+					case "11111":
+						break;
+				}
 				if(ISDEBUG){
 					debug("................");
 					debug("End HTTPModuleSwitcher...");
