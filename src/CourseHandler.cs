@@ -647,9 +647,7 @@ namespace HttpMathSciHandler {
 						context.Response.Write("<td colspan=4>");
 						context.Response.Write("<ul>");
 						while (linkRdr.Read()) {							
-							HttpResponse response =context.Response;
-							String[] ss = {"<li><a href=\"",linkRdr.GetString(3),"\" onclick=\"pageloadnew('_blank',this.href); return false;\">",linkRdr.GetString(2),"</a></li>"};							
-							response.Write(String.Concat(ss));
+							context.Response.Write("<li><a href=\""+linkRdr.GetString(3)+"\" onclick=\"pageloadnew('_blank',this.href); return false;\">"+linkRdr.GetString(2)+"</a></li>");
 						}
 
 						context.Response.Write("</ul>");
@@ -716,16 +714,14 @@ namespace HttpMathSciHandler {
 						foreach(String sdirEntry in subdirEntries) {
 							response.Write("<li>");
 							fname = Path.GetFileName(sdirEntry);						
-							String[] s = {"<nobr><img src=\"mathscience/images/close_f.gif\">&nbsp;<a href=\"#\" onclick=\"pageloadnewMod(this)\" targetPg=\"",fname,"\" isReset=0>",fname,"</a></nobr>"};
-							response.Write(String.Concat(s));							
+							response.Write("<nobr><img src=\"mathscience/images/close_f.gif\">&nbsp;<a href=\"#\" onclick=\"pageloadnewMod(this)\" targetPg=\""+fname+"\" isReset=0>"+fname+"</a></nobr>");
 							response.Write("</li>");
 						}
 						fileEntries = Directory.GetFiles(dirPath);
 						foreach(String fileEntry in fileEntries) {
 							response.Write("<li>");
 							fname = Path.GetFileName(fileEntry);
-							String[] s = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode(dirUrl+fname),"\">",fname,"</a></nobr>"};
-							response.Write(String.Concat(s));
+							response.Write("<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\""+HttpUtility.UrlPathEncode(dirUrl+fname)+"\">"+fname+"</a></nobr>");
 							response.Write("</li>");
 						}
 						response.Write("</ul>");
@@ -733,21 +729,18 @@ namespace HttpMathSciHandler {
 						response.Write("</div>");
 					}
 					else {
-						String[] s = {"\n<!--start title-->\n<div id=pagetitle class=title>",COURSEID," : ",FOLDERID,"</div>\n<!--end title-->\n"};
-						response.Write(String.Concat(s));
+						response.Write("\n<!--start title-->\n<div id=pagetitle class=title>"+COURSEID+" : "+FOLDERID+"</div>\n<!--end title-->\n");
 						fileEntries = Directory.GetFiles(dirPath);
 						foreach(String fileEntry in fileEntries) {
 							fname = Path.GetFileName(fileEntry);
 							response.Write("\n<div class=divFolder>");
-							String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\"",HttpUtility.UrlPathEncode(dirUrl+fname),"\">",fname,"</a></nobr>"};
-							response.Write(String.Concat(ss));
+							response.Write("<nobr><img src=\"mathscience/images/text.gif\">&nbsp;<a href=\""+HttpUtility.UrlPathEncode(dirUrl+fname)+"\">"+fname+"</a></nobr>");
 							response.Write("</div>");
 						}
 						if(fileEntries.GetLength(0)<1) {
 							for(int i=1; i < 10; i++) {
 								response.Write("\n<div class=divFolder>");
-								String[] ss = {"<nobr><img src=\"mathscience/images/text.gif\">&nbsp;",targetfolder.TrimEnd('s')," ",i.ToString(),"</nobr>"};
-								response.Write(String.Concat(ss));
+								response.Write("<nobr><img src=\"mathscience/images/text.gif\">&nbsp;"+targetfolder.TrimEnd('s')+" "+i+"</nobr>");
 								response.Write("</div>");
 							}
 						}
@@ -800,8 +793,7 @@ namespace HttpMathSciHandler {
 
 					context.Response.Write("\n<!--start section meeting datetime-->\n<div id=meetingDatetime>");
 					context.Response.Write("<div id=div_name class=normalLabelText>Class Meeting Date & Time:</div>");
-					String[] tmpstring = {"<div id=div_meetintime class=normalValueText>&nbsp;&nbsp;&nbsp;&nbsp;",rdr.GetString(2)," - ",rdr.GetString(5)," Room ",rdr.GetString(3),"</div>"};
-					response.Write(String.Concat(tmpstring));
+					response.Write("<div id=div_meetintime class=normalValueText>&nbsp;&nbsp;&nbsp;&nbsp;"+rdr.GetString(2)+" - "+rdr.GetString(5)+" Room "+rdr.GetString(3)+"</div>");
 					context.Response.Write("</div>\n<!--end section meeting datetime-->\n");
 
 					context.Response.Write("\n<!--start statement-->\n<div id=divStatement>");					
@@ -817,8 +809,7 @@ namespace HttpMathSciHandler {
 						response.Write("<ul>");
 						while (linkRdr.Read())
 						{							
-							String[] ss = {"<li><a href=\"",linkRdr.GetString(3),"\"  onclick=\"pageloadnew('_blank',this.href); return false;\">",linkRdr.GetString(2),"</a></li>"};							
-							response.Write(String.Concat(ss));	
+							response.Write("<li><a href=\""+linkRdr.GetString(3)+"\"  onclick=\"pageloadnew('_blank',this.href); return false;\">"+linkRdr.GetString(2)+"</a></li>");
 						}
 						response.Write("</ul>");
 					} else	{
@@ -858,8 +849,7 @@ namespace HttpMathSciHandler {
 						response.Write("<ul>");
 						while (linkRdr.Read())
 						{							
-							String[] ss = {"<li><a href=\"",linkRdr.GetString(3),"\" onclick=\"pageloadnew('_blank',this.href); return false;\">",linkRdr.GetString(2),"</a></li>"};							
-							response.Write(String.Concat(ss));	
+							response.Write("<li><a href=\""+linkRdr.GetString(3)+"\" onclick=\"pageloadnew('_blank',this.href); return false;\">"+linkRdr.GetString(2)+"</a></li>");
 						}
 						response.Write("</ul>");
 					} else	{
@@ -940,9 +930,7 @@ namespace HttpMathSciHandler {
 						}
 					} 
 					hourRdr.Close();
-					int j=0;
-					j=i;
-					for(; j<5;j++){
+					for(int j=i; j<5;j++){
 						RESPONSE.Write("<tr>");							
 						RESPONSE.Write("<td class=normaltext3 ONCLICK=\"editCell(this);\">&nbsp;</td>");
 						RESPONSE.Write("<td class=normaltext3 ONCLICK=\"editCell(this);\">&nbsp;</td>");
