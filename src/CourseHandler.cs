@@ -382,7 +382,7 @@ namespace HttpMathSciHandler {
 		private bool isUserExist(String userid, String password) {
 			if(ISDEBUG)debug("isUserExist(userid, password)...");
 			ODAHelper odaHelper = new ODAHelper(this.APPLICATIONROOT+"/Info/data.mdb");
-			OleDbCommand odeCmd=new OleDbCommand("select userid from users where userid=? and [password]=?",odaHelper.DatabaseConnnect());
+			OleDbCommand odeCmd=new OleDbCommand("select userid from users where userid=? and [password]=?",odaHelper.DatabaseConnect());
 			odeCmd.Parameters.Add(new OleDbParameter("userid", userid==null?"":userid));
 			odeCmd.Parameters.Add(new OleDbParameter("password", password==null?"":password));
 			OleDbDataReader rdr=odeCmd.ExecuteReader(CommandBehavior.CloseConnection);
@@ -987,7 +987,7 @@ namespace HttpMathSciHandler {
 						", Education=?"+
 						", OfficeHrs=?"+
 						" WHERE (users.userid=?) ");
-				odeCmd=new OleDbCommand(sql,odaHelper.DatabaseConnnect());
+				odeCmd=new OleDbCommand(sql,odaHelper.DatabaseConnect());
 				odeCmd.Parameters.Add(new OleDbParameter("FullName", USERNAME==null?"":USERNAME));
 				odeCmd.Parameters.Add(new OleDbParameter("Email", EMAIL==null?"":EMAIL));
 				odeCmd.Parameters.Add(new OleDbParameter("Extension", EXT==null?"":EXT));
@@ -1025,7 +1025,7 @@ namespace HttpMathSciHandler {
 		//*****************************************************************************
 		//*****************************************************************************
 		//*****************************************************************************
-		private void buildEditVertivalMenu(string rootPath, string cdirectory, 
+		private void buildEditVerticalMenu(string rootPath, string cdirectory, 
 							bool isRoot, HttpContext context) {
 				
 			string userdirPath = rootPath + "\\" + cdirectory;

@@ -41,7 +41,7 @@ namespace HttpMathSciHandler
         public string Monday;
         public string Tuesday;
         public string Wednesday;
-        public string Thurday;
+        public string Thursday;
         public string Friday;
         public string Saturday;
         public string Sunday;

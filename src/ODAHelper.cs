@@ -14,7 +14,7 @@ namespace HttpMathSciHandler
         {
              DBLocation = DBPath;
         }
-        public OleDbConnection DatabaseConnnect()
+        public OleDbConnection DatabaseConnect()
         {
         
         try{
@@ -42,7 +42,7 @@ namespace HttpMathSciHandler
            conditionstatement=" WHERE " + conditionstatement;
      
      try{
-             OleDbConnection DBCon = DatabaseConnnect();
+             OleDbConnection DBCon = DatabaseConnect();
              OleDbDataReader MySqlQueryOutPut;  
              OleDbCommand MySqlQuery = new OleDbCommand("select userpk,userid,fullname,fname,lname, prefix,email,extension,location,education,imagelocation,haspagelink,OfficeHrs,hascourse from users " + conditionstatement ,DBCon);
              MySqlQueryOutPut = MySqlQuery.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
@@ -57,7 +57,7 @@ namespace HttpMathSciHandler
      try{
   
          if (userid== null || userid == "") userid="***";
-         OleDbConnection DBCon = DatabaseConnnect();
+         OleDbConnection DBCon = DatabaseConnect();
          OleDbDataReader MySqlQueryOutPut;  
          OleDbCommand MySqlQuery = new OleDbCommand("select pagelinks.LinkPK, pagelinks.LinkID, pagelinks.Description,pagelinks.Link from pagelinks inner join users on pagelinks.userpk=users.userpk where users.userid=?" ,DBCon);
          MySqlQuery.Parameters.AddWithValue("@userid", userid);
@@ -75,7 +75,7 @@ namespace HttpMathSciHandler
        
          if (userid== null || userid == "") userid="***";
           if (courseid== null || courseid == "") courseid="***";
-         OleDbConnection DBCon = DatabaseConnnect();
+         OleDbConnection DBCon = DatabaseConnect();
          OleDbDataReader MySqlQueryOutPut;  
          OleDbCommand       MySqlQuery = new OleDbCommand("select courses.coursePK, courses.courseID, courses.coursetitle,courses.location,courses.philosophy,courses.MeetingDateTime from courses where courses.userid=? and  courses.courseid=?",DBCon);
          MySqlQuery.Parameters.AddWithValue("@userid", userid);
@@ -90,7 +90,7 @@ namespace HttpMathSciHandler
    public OleDbDataReader  GetCourseLinks(int coursepk)
    {
      try{
-         OleDbConnection DBCon = DatabaseConnnect();
+         OleDbConnection DBCon = DatabaseConnect();
          OleDbDataReader MySqlQueryOutPut;  
          OleDbCommand MySqlQuery = new OleDbCommand("select courselinks.courselinkPK, courselinks.courselinkID, courselinks.Description,courselinks.Link from courselinks where courselinks.coursepk=" + coursepk ,DBCon);
          MySqlQueryOutPut = MySqlQuery.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
@@ -104,7 +104,7 @@ namespace HttpMathSciHandler
    
         try{
               if (userid== null || userid == "") userid="***";
-      OleDbConnection DBCon = DatabaseConnnect();
+      OleDbConnection DBCon = DatabaseConnect();
          OleDbDataReader MySqlQueryOutPut;  
  OleDbCommand MySqlQuery = new OleDbCommand("select  OfficeHours.userid,OfficeHours.coursepk, OfficeHours.Monday, OfficeHours.Tuesday, OfficeHours.Wednesday, OfficeHours.Thursday,OfficeHours.Friday, OfficeHours.Saturday, OfficeHours.Sunday from officehours where officehours.userid=?" ,DBCon);
          MySqlQuery.Parameters.AddWithValue("@userid", userid);
@@ -126,7 +126,7 @@ namespace HttpMathSciHandler
         
         
         try{
-          DBCon = DatabaseConnnect();
+          DBCon = DatabaseConnect();
           //Step 1:Update Account
           strSQLUpdate =" update users set  fullname =? Where UserID=? ";
              MySqlUpdate = new OleDbCommand(strSQLUpdate,DBCon);
