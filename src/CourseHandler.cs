@@ -632,7 +632,7 @@ namespace HttpMathSciHandler {
 					//********************************************************************
 					context.Response.Write("\n<!--start education-->\n<div id=divEducation>");
 					context.Response.Write("<div class=normalLabelText>Education:</div>");
-					context.Response.Write("<div id=divEduationTxt>"+HttpUtility.HtmlEncode(rdr.GetString(9).ToString())+"</div>");
+					context.Response.Write("<div id=divEduationTxt>"+HttpUtility.HtmlEncode(rdr.GetString(9))+"</div>");
 					context.Response.Write("\n<div>\n<!--end education-->");
 					//********************************************************************
 					context.Response.Write("\n<!--start link-->\n<div id=divLinks>");
